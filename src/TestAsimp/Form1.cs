@@ -63,7 +63,8 @@ namespace TestAsimp
             // Only Czech is kept; any other language falls back to English. This has to run before
             // InitializeComponent, which applies localized resources using the current UI culture.
             if (lang != "cs")
-                System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo("en");
+                lang = "en";
+            System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo(lang);
             InitializeComponent();
             circularProgressControl1.Visible = false;
             label2.Visible = false;
