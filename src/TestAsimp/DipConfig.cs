@@ -15,11 +15,13 @@ namespace TestAsimp
             for (int i = 0; i < switches.Length; i++)
             {
                 switches[i] = new CheckBox();
-                switches[i].AutoSize = true;
+                switches[i].Width = 44;
                 switches[i].Name = "checkBoxDip" + (i + 1).ToString();
                 switches[i].Text = (i + 1).ToString();
                 panelSwitches.Controls.Add(switches[i]);
             }
+            // Two rows of eight switches.
+            panelSwitches.SetFlowBreak(switches[7], true);
         }
 
         public ushort Dip
