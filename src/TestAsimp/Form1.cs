@@ -42,7 +42,8 @@ namespace TestAsimp
                 XmlDocument doc = new XmlDocument();
                 try
                 {
-                    doc.Load(new StreamReader(path));
+                    using (StreamReader reader = new StreamReader(path))
+                        doc.Load(reader);
                     XmlNode node = doc.SelectSingleNode("IdePreferences");
                     if (node != null)
                     {
