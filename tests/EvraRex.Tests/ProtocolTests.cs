@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Net;
 using Xunit;
@@ -43,6 +44,28 @@ namespace EvraRex.Tests
         {
             int port = Protocol.Station(r => null);
             Assert.Equal(AsimpResult.aresTimeout, Protocol.Send("127.0.0.1", new ReqAsimp99(1, 1), port).Result);
+        }
+
+        [Fact]
+        public void Frame90RequestAndExtendedReplyCarryTheirData()
+        {
+            byte[] sent = null;
+            int port = Protocol.Station(r => { sent = r; return Protocol.Reply(r, 0x90, 0); });
+            Assert.Equal(AsimpResult.aresOK, Protocol.Send("127.0.0.1", new ReqAsimp90(1, 0x1234), port).Result);
+            Assert.Equal("01-90-04-04-00-00-34-12", BitConverter.ToString(sent, 4, 8));
+
+            // An extended reply gives its length in two bytes, here 300, and has no checksum.
+            port = Protocol.Station(r =>
+            {
+                byte[] reply = new byte[308];
+                Array.Copy(r, reply, 4);
+                new byte[] { 1, 0x80, 0x2C, 0x01, 0xAB }.CopyTo(reply, 4);
+                return reply;
+            });
+            AsimpRequest extended = Protocol.Send("127.0.0.1", new AsimpRequest(1, 0x80, true, new byte[2]), port);
+            Assert.Equal(AsimpResult.aresOK, extended.Result);
+            Assert.Equal(304, extended.ReceiveFrame.Length);
+            Assert.Equal(0xAB, extended.GetDataByte(4));
         }
 
         [Fact]

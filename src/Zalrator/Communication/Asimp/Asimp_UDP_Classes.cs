@@ -237,8 +237,8 @@ namespace Zalrator.Communication.Asimp
 						}
 						else
 						{
-							// delka packetu
-							if(receiveBytes[6] != receiveBytes[7])
+							// delka packetu, v extend packetu je to 16bitova delka
+							if(!req.Extend && receiveBytes[6] != receiveBytes[7])
 							{
 								req.Result = AsimpResult.aresTransmit;
 							}

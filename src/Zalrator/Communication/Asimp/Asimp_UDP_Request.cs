@@ -139,7 +139,7 @@ namespace Zalrator.Communication.Asimp
         /// <returns></returns>
         public UInt16 GetDataWord(int index)
         {
-            if ((index + 1) > receiveFrame.Length) throw (new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString()));
+            if ((index + 2) > receiveFrame.Length) throw (new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString()));
             unionInt myUnion;
             myUnion.ui = 0;
             myUnion.b0 = receiveFrame[index];
@@ -153,7 +153,7 @@ namespace Zalrator.Communication.Asimp
         /// <returns></returns>
         public Int16 GetDataInt(int index)
         {
-            if ((index + 1) > receiveFrame.Length) throw (new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString()));
+            if ((index + 2) > receiveFrame.Length) throw (new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString()));
             unionInt myUnion;
             myUnion.i = 0;
             myUnion.b0 = receiveFrame[index];
@@ -167,7 +167,7 @@ namespace Zalrator.Communication.Asimp
         /// <returns></returns>
         public UInt32 GetDataDWord(int index)
         {
-            if ((index + 3) > receiveFrame.Length) throw (new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString()));
+            if ((index + 4) > receiveFrame.Length) throw (new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString()));
             MyUnion myUnion;
             myUnion.dw = 0;
             myUnion.b0 = receiveFrame[index];
@@ -183,7 +183,7 @@ namespace Zalrator.Communication.Asimp
         /// <returns></returns>
         public Int32 GetDataLong(int index)
         {
-            if ((index + 3) > receiveFrame.Length) throw (new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString()));
+            if ((index + 4) > receiveFrame.Length) throw (new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString()));
             MyUnion myUnion;
             myUnion.l = 0;
             myUnion.b0 = receiveFrame[index];
@@ -199,7 +199,7 @@ namespace Zalrator.Communication.Asimp
         /// <returns></returns>
         public float GetDataFloat(int index)
         {
-            if ((index + 3) > receiveFrame.Length) throw (new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString()));
+            if ((index + 4) > receiveFrame.Length) throw (new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString()));
             MyUnion myUnion;
             myUnion.f = 0;
             myUnion.b0 = receiveFrame[index];
@@ -215,7 +215,7 @@ namespace Zalrator.Communication.Asimp
         /// <returns></returns>
         public DateTime GetDataDateTime(int index)
         {
-            if ((index + 3) > receiveFrame.Length) throw (new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString()));
+            if ((index + 4) > receiveFrame.Length) throw (new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString()));
             DateTime dt = new DateTime(2000, 1, 1, 0, 0, 0);
             uint sec = GetDataDWord(index);
             DateTime result = dt.AddSeconds(sec);
@@ -246,6 +246,7 @@ namespace Zalrator.Communication.Asimp
             myUnion = new MyUnion();
             if (value is sbyte)
             {
+                myUnion.b0 = (byte)(sbyte)value;
             }
             else if (value is byte)
             {
@@ -427,13 +428,17 @@ namespace Zalrator.Communication.Asimp
                 Int32 month = ReceiveFrame[9];
                 Int32 year = ReceiveFrame[10];
                 year += 2000;
-                if (DateTime.TryParse(string.Format("{0}.{1}.{2} {3}:{4}:{5}", day, month, year, hours, minutes, seconds), out dt))
+                if (DateTime.TryParseExact(string.Format("{0}.{1}.{2} {3}:{4}:{5}", day, month, year, hours, minutes, seconds), "d.M.yyyy H:m:s", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out dt))
                 {
                     System.Diagnostics.Debug.WriteLine("Datum: " + dt.ToString());
                 }
+                else if (Result == AsimpResult.aresOK)
+                    Result = AsimpResult.aresDECODE;
             }
             catch (Exception)
             {
+                if (Result == AsimpResult.aresOK)
+                    Result = AsimpResult.aresDECODE;
             }
             finally
             {
@@ -471,6 +476,8 @@ namespace Zalrator.Communication.Asimp
             }
             catch (Exception)
             {
+                if (Result == AsimpResult.aresOK)
+                    Result = AsimpResult.aresDECODE;
             }
             finally
             {
@@ -510,6 +517,8 @@ namespace Zalrator.Communication.Asimp
             }
             catch (Exception)
             {
+                if (Result == AsimpResult.aresOK)
+                    Result = AsimpResult.aresDECODE;
             }
             finally
             {
@@ -543,7 +552,7 @@ namespace Zalrator.Communication.Asimp
             {
                 if (Result == AsimpResult.aresOK)
                 {
-                    if (ReceiveFrame.Length < 1)
+                    if (ReceiveFrame.Length < 5)
                     {
                         Result = AsimpResult.aresDECODE;
                         return;
@@ -552,6 +561,11 @@ namespace Zalrator.Communication.Asimp
                     if (NAK != 0)
                     {
                         Result = AsimpResult.aresNAK;
+                        return;
+                    }
+                    if (ReceiveFrame.Length < 8)
+                    {
+                        Result = AsimpResult.aresDECODE;
                         return;
                     }
                     System.Diagnostics.Debug.WriteLine("Zpracovávám odpověď 0x10D");
@@ -587,7 +601,7 @@ namespace Zalrator.Communication.Asimp
             {
                 if (Result == AsimpResult.aresOK)
                 {
-                    if (ReceiveFrame.Length < 1)
+                    if (ReceiveFrame.Length < 5)
                     {
                         Result = AsimpResult.aresDECODE;
                         return;
@@ -614,6 +628,8 @@ namespace Zalrator.Communication.Asimp
         public ReqAsimp90(byte address, UInt16 index)
         {
             Adresa = address;
+            FrameId = 0x90;
+            SendFrame = new byte[4];
             SendFrame[2] = (byte)(index & 0xFF);
             SendFrame[3] = (byte)((index >> 8) & 0xFF);
         }
@@ -649,7 +665,7 @@ namespace Zalrator.Communication.Asimp
             {
                 if (Result == AsimpResult.aresOK)
                 {
-                    if (ReceiveFrame.Length < 1)
+                    if (ReceiveFrame.Length < 5)
                     {
                         Result = AsimpResult.aresDECODE;
                         return;
