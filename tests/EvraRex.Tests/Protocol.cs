@@ -42,11 +42,12 @@ namespace EvraRex.Tests
         }
 
         /// <summary>
-        /// A loopback port whose first request gets what answer makes of it; null answers nothing.
+        /// A loopback port, any free one by default, whose first request gets what answer makes of
+        /// it; null answers nothing.
         /// </summary>
-        public static int Station(Func<byte[], byte[]> answer)
+        public static int Station(Func<byte[], byte[]> answer, int port = 0)
         {
-            UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+            UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, port));
             Thread thread = new Thread(() =>
             {
                 using (udp)

@@ -1,6 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using Xunit;
 using Zalrator.Communication.Asimp;
 
@@ -8,6 +11,12 @@ namespace EvraRex.Tests
 {
     public class ProtocolTests
     {
+        static void Ip(string arguments)
+        {
+            using (Process ip = Process.Start(new ProcessStartInfo("ip", arguments) { UseShellExecute = false }))
+                ip.WaitForExit();
+        }
+
         [Fact]
         public void ReplyWithABadChecksumIsIgnored()
         {
@@ -66,6 +75,64 @@ namespace EvraRex.Tests
             Assert.Equal(AsimpResult.aresOK, extended.Result);
             Assert.Equal(304, extended.ReceiveFrame.Length);
             Assert.Equal(0xAB, extended.GetDataByte(4));
+        }
+
+        [Fact]
+        public void EverySearchCompletesAndListsEachStationOnceUnderItsAdapter()
+        {
+            AsimpBroadcastFinder finder = new AsimpBroadcastFinder();
+            // Two more adapters are up, with no IPv4 address and no station behind them.
+            Ip("link add eth1 type veth peer name eth1p");
+            Ip("link set eth1 up");
+            Ip("link set eth1p up");
+            try
+            {
+                using (AutoResetEvent complete = new AutoResetEvent(false))
+                using (Socket taken = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+                {
+                    finder.SearchComplete += delegate { complete.Set(); };
+                    // Another program holds eth0's port 75,
+                    taken.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, false);
+                    taken.Bind(new IPEndPoint(IPAddress.Parse("192.0.2.1"), 75));
+                    finder.Find();
+                    Assert.True(complete.WaitOne(60000));
+                    Assert.Empty(finder.GetStationList());
+                    taken.Close();
+
+                    // then a search is cancelled as it starts, and the next one finds both stations.
+                    finder.Find();
+                    finder.CancelDetect();
+                    Assert.True(complete.WaitOne(60000));
+                    finder.Find();
+                    Assert.True(complete.WaitOne(60000));
+                }
+                Assert.Equal(new[] { "AMiNi4DW2 eth0", "CPM-OLD eth0" }, finder.GetStationList().Select(s => s.HwStrg + " " + s.Adapter.Name));
+            }
+            finally
+            {
+                Ip("link del eth1");
+            }
+        }
+
+        [Fact]
+        public void OneByteStatusAnswersTellTheOutcome()
+        {
+            // A station at 127.0.0.1, as a frame 0x90 without mask and gateway gives it,
+            byte[] frame = new byte[101];
+            frame[1] = 0x90;
+            new byte[] { 127, 0, 0, 1 }.CopyTo(frame, 28);
+            AsimpStationInfo station = new AsimpStationInfo();
+            station.Parse(frame);
+            AsimpBroadcastFinder finder = new AsimpBroadcastFinder();
+
+            // refuses new IP settings in a status byte of its own,
+            Protocol.Station(r => Protocol.Reply(r, 0x02, 0xF7), 75);
+            Assert.Equal(AsimpBroadcastFinder.EthernetSettingsResult.NotSupported,
+                finder.SetEthernetSettings(station, IPAddress.Loopback, station.IPMask, station.IPGateway, false));
+
+            // and the DIP read too.
+            Protocol.Station(r => Protocol.Reply(r, 0x02, 0xFD), 75);
+            Assert.Equal(AsimpBroadcastFinder.EthernetSettingsResult.Error, finder.ReadDipSwitch(station));
         }
 
         [Fact]

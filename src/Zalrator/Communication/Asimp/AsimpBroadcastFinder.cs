@@ -60,8 +60,6 @@ namespace Zalrator.Communication.Asimp
         /// </summary>
         public event FoundStationEventHandler FoundStation;
 
-        private Socket sock;
-
         private List<AsimpStationInfo> list = new List<AsimpStationInfo>();
 
         private volatile bool cancelDetect = false;
@@ -78,6 +76,7 @@ namespace Zalrator.Communication.Asimp
         /// </summary>
         public void Find()
         {
+            cancelDetect = false;
             Thread scanThread = new Thread(BroadcastSend);
             scanThread.IsBackground = true;
             scanThread.Start();
@@ -112,102 +111,117 @@ namespace Zalrator.Communication.Asimp
                     if (adapter.Name.Contains("VirtualBox")) continue;
 
                     //najdeme IP
+                    ip = null;
                     foreach (UnicastIPAddressInformation addr in adapter.GetIPProperties().UnicastAddresses)
                         if (addr.Address.AddressFamily == AddressFamily.InterNetwork)
                             ip = addr.Address;
+                    // An adapter without an IPv4 address has nothing to bind to and is left out.
+                    if (ip == null) continue;
 
                     Debug.WriteLine("Scanning zalrator device on " + adapter.Name);
                     // A new socket per adapter, bound to that adapter's own address, so the
-                    // broadcast leaves through that adapter and answers come back on it.
-                    sock = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-                    sock.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.DontRoute, 1);
-                    sock.EnableBroadcast = true;
-                    IPEndPoint pepReceive = new IPEndPoint(ip, 75);
-                    sock.Bind(pepReceive);
-                
-                    // Three rounds per adapter, each with its own 0.5 s listening window, so one
-                    // adapter takes at least about 1.5 s per mode.
-                    for (int i = 0; i < 3; i++)
+                    // broadcast leaves through that adapter and answers come back on it. It is this
+                    // search's own, so a search started meanwhile neither uses nor closes it.
+                    Socket sock = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                    try
                     {
-                        //ids = 0, typ = 0x8F, idpoz = 0xFF
-                        switch (mode)
+                        sock.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.DontRoute, 1);
+                        sock.EnableBroadcast = true;
+                        IPEndPoint pepReceive = new IPEndPoint(ip, 75);
+                        sock.Bind(pepReceive);
+                
+                        // Three rounds per adapter, each with its own 0.5 s listening window, so one
+                        // adapter takes at least about 1.5 s per mode.
+                        for (int i = 0; i < 3; i++)
                         {
-                            // All three requests go to address 0xFF with two zero data bytes. They
-                            // differ only in the frame type (0x90 or 0x8F) and the second header
-                            // byte (0x10 or 0x20).
-                            case DetectionMode.Frame90obsolete:
-                                sendBytes = WrapAsimpMessage(0, 0x10, 0x00, 0xFF, 0x90, new byte[2]);
-                                break;
-                            case DetectionMode.Frame8F:
-                                sendBytes = WrapAsimpMessage(0, 0x10, 0x00, 0xFF, 0x8F, new byte[2]);
-                                break;
-                            case DetectionMode.Frame8Fbroadcast:
-                                sendBytes = WrapAsimpMessage(0, 0x20, 0x00, 0xFF, 0x8F, new byte[2]);
-                                break;
-                        }
-
-                        sock.SendTo(sendBytes, pepSend);
-                        Debug.WriteLine("Broadcast listening on " + ip.ToString() + " detection mode " + mode.ToString());
-
-
-                        IPEndPoint sender = new IPEndPoint(IPAddress.Any, 0);
-                        EndPoint Remote = (EndPoint)sender;
-                        // The deadline is checked only after a poll, so the window can run a
-                        // little over 0.5 s.
-                        DateTime endTime = DateTime.Now.AddSeconds(0.5);
-                        while (true)
-                        {
-                            if (cancelDetect) { break; }
-                            Thread.Sleep(50);
-                            if (sock.Available > 0)
+                            //ids = 0, typ = 0x8F, idpoz = 0xFF
+                            switch (mode)
                             {
-                                byte[] receiveBytes = new byte[1024];
-                                int iLen = sock.ReceiveFrom(receiveBytes, ref Remote);
-                                //response z naseho rozhrani muzeme smazat, podle IP
-                                if (ip.Equals(((IPEndPoint)Remote).Address)) continue;
+                                // All three requests go to address 0xFF with two zero data bytes. They
+                                // differ only in the frame type (0x90 or 0x8F) and the second header
+                                // byte (0x10 or 0x20).
+                                case DetectionMode.Frame90obsolete:
+                                    sendBytes = WrapAsimpMessage(0, 0x10, 0x00, 0xFF, 0x90, new byte[2]);
+                                    break;
+                                case DetectionMode.Frame8F:
+                                    sendBytes = WrapAsimpMessage(0, 0x10, 0x00, 0xFF, 0x8F, new byte[2]);
+                                    break;
+                                case DetectionMode.Frame8Fbroadcast:
+                                    sendBytes = WrapAsimpMessage(0, 0x20, 0x00, 0xFF, 0x8F, new byte[2]);
+                                    break;
+                            }
 
-                                if (CheckMessage(receiveBytes, iLen))
+                            sock.SendTo(sendBytes, pepSend);
+                            Debug.WriteLine("Broadcast listening on " + ip.ToString() + " detection mode " + mode.ToString());
+
+
+                            IPEndPoint sender = new IPEndPoint(IPAddress.Any, 0);
+                            EndPoint Remote = (EndPoint)sender;
+                            // The deadline is checked only after a poll, so the window can run a
+                            // little over 0.5 s.
+                            DateTime endTime = DateTime.Now.AddSeconds(0.5);
+                            while (true)
+                            {
+                                if (cancelDetect) { break; }
+                                Thread.Sleep(50);
+                                if (sock.Available > 0)
                                 {
-                                    Debug.WriteLine("Receive data from " + Remote.ToString() + " data lenght:" + iLen.ToString());
-                                    byte[] macbytes = new byte[6];
-                                    // Bytes 10 to 15 of the raw packet are the same bytes that
-                                    // Parse reads at offset 6 once the 4-byte header is stripped.
-                                    Array.Copy(receiveBytes, 10, macbytes, 0, macbytes.Length);
-                                    PhysicalAddress mac = new PhysicalAddress(macbytes);
+                                    byte[] receiveBytes = new byte[1024];
+                                    int iLen = sock.ReceiveFrom(receiveBytes, ref Remote);
+                                    //response z naseho rozhrani muzeme smazat, podle IP
+                                    if (ip.Equals(((IPEndPoint)Remote).Address)) continue;
 
-                                    //pokud jsme stanici jeste neevidovali, pridame ji
-                                    AsimpStationInfo stationTmp = GetStationInfoByMAC(mac, adapter.Name);
-                                    if (stationTmp == null)
+                                    if (CheckMessage(receiveBytes, iLen))
                                     {
-                                        //pridame novou nalezenou stanici
-                                        AsimpStationInfo station = new AsimpStationInfo();
+                                        Debug.WriteLine("Receive data from " + Remote.ToString() + " data lenght:" + iLen.ToString());
+                                        byte[] macbytes = new byte[6];
+                                        // Bytes 10 to 15 of the raw packet are the same bytes that
+                                        // Parse reads at offset 6 once the 4-byte header is stripped.
+                                        Array.Copy(receiveBytes, 10, macbytes, 0, macbytes.Length);
+                                        PhysicalAddress mac = new PhysicalAddress(macbytes);
 
-                                        // The 4-byte outer header is dropped, so Parse sees the
-                                        // frame from the address byte on. CheckMessage already
-                                        // guarantees at least 22 bytes here.
-                                        byte[] data = new byte[iLen - 4];
-                                        Array.Copy(receiveBytes, 4, data, 0, data.Length);
+                                        //pokud jsme stanici jeste neevidovali, pridame ji
+                                        AsimpStationInfo stationTmp = GetStationInfoByMAC(mac, adapter.Name);
+                                        if (stationTmp == null)
+                                        {
+                                            //pridame novou nalezenou stanici
+                                            AsimpStationInfo station = new AsimpStationInfo();
 
-                                        try
-                                        {
-                                            station.Parse(data);
-                                            station.DetectionMode = mode;
-                                            station.Adapter = adapter;
-                                            list.Add(station);
-                                            Debug.Write("Nalezena stanice:" + station.MAC.ToString());
-                                            this.OnFoundStation(station);
-                                        }
-                                        catch (Exception)
-                                        {
+                                            // The 4-byte outer header is dropped, so Parse sees the
+                                            // frame from the address byte on. CheckMessage already
+                                            // guarantees at least 22 bytes here.
+                                            byte[] data = new byte[iLen - 4];
+                                            Array.Copy(receiveBytes, 4, data, 0, data.Length);
+
+                                            try
+                                            {
+                                                station.Parse(data);
+                                                station.DetectionMode = mode;
+                                                station.Adapter = adapter;
+                                                lock (list) list.Add(station);
+                                                Debug.Write("Nalezena stanice:" + station.MAC.ToString());
+                                                this.OnFoundStation(station);
+                                            }
+                                            catch (Exception)
+                                            {
+                                            }
                                         }
                                     }
                                 }
+                                DateTime now = DateTime.Now;
+                                if (now > endTime) break;
                             }
-                            DateTime now = DateTime.Now;
-                            if (now > endTime) break;
                         }
                     }
-                    sock.Close();
+                    catch (SocketException ex)
+                    {
+                        // The adapter is left out, for example when another program holds its port 75.
+                        Debug.WriteLine("Scanning on " + adapter.Name + " failed: " + ex.Message);
+                    }
+                    finally
+                    {
+                        sock.Close();
+                    }
                     // After a cancel the socket is closed before leaving, so the next Find can
                     // bind the same port again.
                     if (cancelDetect) break;
@@ -339,63 +353,68 @@ namespace Zalrator.Communication.Asimp
             byte[] receiveBytes = null;
             
             Socket sock = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-            IPEndPoint pepSend = new IPEndPoint(oldip, 75);
-            sock.SendTo(data, pepSend);
-            // A fixed 1.5 s pause before listening gives the station time to apply its settings.
-            // The whole call therefore takes 1.5 s plus up to 1 s.
-            System.Threading.Thread.Sleep(1500);
-            int startTime;
-            EndPoint Remote;
-            if (ip != null)
+            try
             {
-                IPEndPoint pepReceive = new IPEndPoint(ip, 75);
-                Remote = pepReceive;
-            }
-            else
-            {
-                // The endpoint given to ReceiveFrom is overwritten with the real sender and does
-                // not filter. Whatever datagram arrives first is taken.
-                Remote = pepSend;
-            }
-            startTime = Environment.TickCount;
-            while (true)
-            {
-                System.Threading.Thread.Sleep(50);
-                if (sock.Available > 0)
+                IPEndPoint pepSend = new IPEndPoint(oldip, 75);
+                sock.SendTo(data, pepSend);
+                // A fixed 1.5 s pause before listening gives the station time to apply its settings.
+                // The whole call therefore takes 1.5 s plus up to 1 s.
+                System.Threading.Thread.Sleep(1500);
+                int startTime;
+                EndPoint Remote;
+                if (ip != null)
                 {
-                    byte[] receiveBytesTmp = new byte[1024];
-                    int iLen = sock.ReceiveFrom(receiveBytesTmp, ref Remote);
-                    if (CheckMessage(receiveBytesTmp, iLen))
-                    {
-                        receiveBytes = new byte[iLen - 4];
-                        // Only iLen - 8 bytes are copied into an array of iLen - 4, so the last 4
-                        // bytes stay zero. They cover the 2 checksum bytes and 2 more.
-                        Array.Copy(receiveBytesTmp, 4, receiveBytes, 0, receiveBytes.Length - 4);
-                    }
-                    else
-                    {
-                        // An unchecked reply is still returned, not null, so callers treat it as
-                        // an answer and judge it by its length and status byte.
-                        receiveBytes = new byte[Math.Max(iLen - 4, 0)];
-                        Array.Copy(receiveBytesTmp, 4, receiveBytes, 0, Math.Max(receiveBytes.Length - 4, 0));
-                        Debug.Write("Nepotvrzená odpověď!");
-                    }
-                    break;
+                    IPEndPoint pepReceive = new IPEndPoint(ip, 75);
+                    Remote = pepReceive;
                 }
                 else
                 {
-                    int endTime = Environment.TickCount - startTime;
-                    // TickCount differences stay correct across the int wraparound because
-                    // subtraction is done in the same width.
-                    if (endTime > 1000)
+                    // The endpoint given to ReceiveFrom is overwritten with the real sender and does
+                    // not filter. Whatever datagram arrives first is taken.
+                    Remote = pepSend;
+                }
+                startTime = Environment.TickCount;
+                while (true)
+                {
+                    System.Threading.Thread.Sleep(50);
+                    if (sock.Available > 0)
                     {
-                        Debug.WriteLine("Timeout");
+                        byte[] receiveBytesTmp = new byte[1024];
+                        int iLen = sock.ReceiveFrom(receiveBytesTmp, ref Remote);
+                        if (CheckMessage(receiveBytesTmp, iLen))
+                        {
+                            receiveBytes = new byte[iLen - 4];
+                            // All but the 4-byte header, checksum included, so a one-byte status
+                            // answer keeps its status at index 4.
+                            Array.Copy(receiveBytesTmp, 4, receiveBytes, 0, receiveBytes.Length);
+                        }
+                        else
+                        {
+                            // An unchecked reply is still returned, not null, so callers treat it as
+                            // an answer and judge it by its length and status byte.
+                            receiveBytes = new byte[Math.Max(iLen - 4, 0)];
+                            Array.Copy(receiveBytesTmp, 4, receiveBytes, 0, receiveBytes.Length);
+                            Debug.Write("Nepotvrzená odpověď!");
+                        }
                         break;
+                    }
+                    else
+                    {
+                        int endTime = Environment.TickCount - startTime;
+                        // TickCount differences stay correct across the int wraparound because
+                        // subtraction is done in the same width.
+                        if (endTime > 1000)
+                        {
+                            Debug.WriteLine("Timeout");
+                            break;
+                        }
                     }
                 }
             }
-
-            sock.Close();
+            finally
+            {
+                sock.Close();
+            }
             return receiveBytes;
         }
 
@@ -424,56 +443,61 @@ namespace Zalrator.Communication.Asimp
                 }
             IPEndPoint pepReceive = new IPEndPoint(myip, 75);
             Socket sock = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-            sock.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
-            sock.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.DontRoute, 1);
-            sock.EnableBroadcast = true;
-            sock.Bind(pepReceive);
-            sock.SendTo(data, pepSend);
-            if (ip != null)
+            try
             {
-                IPEndPoint pepReceive2 = new IPEndPoint(ip, 75);
-                Remote = pepReceive2;
-            }
-            else
-            {
-                Remote = pepSend;
-            }
-            int startTime = Environment.TickCount;
-            while (true)
-            {
-                System.Threading.Thread.Sleep(50);
-                if (sock.Available > 0)
+                sock.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
+                sock.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.DontRoute, 1);
+                sock.EnableBroadcast = true;
+                sock.Bind(pepReceive);
+                sock.SendTo(data, pepSend);
+                if (ip != null)
                 {
-                    byte[] receiveBytesTmp = new byte[1024];
-                    int iLen = sock.ReceiveFrom(receiveBytesTmp, ref Remote);
-                    // Our own broadcast comes back first and is skipped. Other stations that
-                    // answer are not filtered here.
-                    if (myip.Equals(((IPEndPoint)Remote).Address)) continue;
-                    if (CheckMessage(receiveBytesTmp, iLen))
-                    {
-                        receiveBytes = new byte[iLen - 4];
-                        Array.Copy(receiveBytesTmp, 4, receiveBytes, 0, receiveBytes.Length - 4);
-                    }
-                    else
-                    {
-                        receiveBytes = new byte[Math.Max(iLen - 4, 0)];
-                        Array.Copy(receiveBytesTmp, 4, receiveBytes, 0, Math.Max(receiveBytes.Length - 4, 0));
-                        Debug.Write("Nepotvrzená odpověď!");
-                    }
-                    break;
+                    IPEndPoint pepReceive2 = new IPEndPoint(ip, 75);
+                    Remote = pepReceive2;
                 }
                 else
                 {
-                    int endTime = Environment.TickCount - startTime;
-                    if (endTime > 1000)
+                    Remote = pepSend;
+                }
+                int startTime = Environment.TickCount;
+                while (true)
+                {
+                    System.Threading.Thread.Sleep(50);
+                    if (sock.Available > 0)
                     {
-                        Debug.WriteLine("Timeout");
+                        byte[] receiveBytesTmp = new byte[1024];
+                        int iLen = sock.ReceiveFrom(receiveBytesTmp, ref Remote);
+                        // Our own broadcast comes back first and is skipped. Other stations that
+                        // answer are not filtered here.
+                        if (myip.Equals(((IPEndPoint)Remote).Address)) continue;
+                        if (CheckMessage(receiveBytesTmp, iLen))
+                        {
+                            receiveBytes = new byte[iLen - 4];
+                            Array.Copy(receiveBytesTmp, 4, receiveBytes, 0, receiveBytes.Length);
+                        }
+                        else
+                        {
+                            receiveBytes = new byte[Math.Max(iLen - 4, 0)];
+                            Array.Copy(receiveBytesTmp, 4, receiveBytes, 0, receiveBytes.Length);
+                            Debug.Write("Nepotvrzená odpověď!");
+                        }
                         break;
+                    }
+                    else
+                    {
+                        int endTime = Environment.TickCount - startTime;
+                        if (endTime > 1000)
+                        {
+                            Debug.WriteLine("Timeout");
+                            break;
+                        }
                     }
                 }
             }
-
-            sock.Close();
+            finally
+            {
+                sock.Close();
+            }
             return receiveBytes;
         }
 
@@ -560,9 +584,8 @@ namespace Zalrator.Communication.Asimp
         //vraci predchozi WORD z paketu 
         public static ushort GetDataWord(int index, byte[] data)
         {
-            // A word needs two bytes, but index + 1 == data.Length passes this check, and
-            // data[index + 1] then throws IndexOutOfRangeException.
-            if (index + 1 > data.Length)
+            // A word needs two bytes, data[index] and data[index + 1].
+            if (index + 2 > data.Length)
                 throw new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString());
             // Little-endian: data[index] is the low byte. This holds only on little-endian hosts,
             // because of the overlaid struct fields.
@@ -575,7 +598,7 @@ namespace Zalrator.Communication.Asimp
         //vraci predchozi WORD z paketu jako int
         public static int GetDataInt(int index, byte[] data)
         {
-            if (index + 1 > data.Length)
+            if (index + 2 > data.Length)
                 throw new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString());
             unionInt ui = default(unionInt);
             // Unlike GetDataWord, this reads big-endian as a signed 16-bit value. Example: bytes
@@ -588,7 +611,7 @@ namespace Zalrator.Communication.Asimp
         //vraci predchozi DWORD z paketu 
         public static uint GetDataDWord(int index, byte[] data)
         {
-            if (index + 3 > data.Length)
+            if (index + 4 > data.Length)
                 throw new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString());
             MyUnion mu = default(MyUnion);
             // Little-endian DWORD. Example: 01 00 00 00 gives 1.
@@ -602,7 +625,7 @@ namespace Zalrator.Communication.Asimp
         //vraci predchozi Long z paketu 
         public static int GetDataLong(int index, byte[] data)
         {
-            if (index + 3 > data.Length)
+            if (index + 4 > data.Length)
                 throw new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString());
             MyUnion mu = default(MyUnion);
             mu.b0 = data[index];
@@ -615,7 +638,7 @@ namespace Zalrator.Communication.Asimp
         //vraci predchozi float z paketu 
         public static float GetDataFloat(int index, byte[] data)
         {
-            if (index + 3 > data.Length)
+            if (index + 4 > data.Length)
                 throw new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString());
             MyUnion mu = default(MyUnion);
             mu.b0 = data[index];
@@ -627,7 +650,7 @@ namespace Zalrator.Communication.Asimp
 
         public static DateTime GetDataDateTime(int index, byte[] data)
         {
-            if (index + 3 > data.Length)
+            if (index + 4 > data.Length)
                 throw new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString());
             // Seconds counted from 2000-01-01 00:00, with Kind Unspecified. Example: 86400 gives
             // 2000-01-02.
@@ -660,8 +683,9 @@ namespace Zalrator.Communication.Asimp
         /// <returns></returns>
         public AsimpStationInfo GetStationInfoByMAC(PhysicalAddress mac)
         {
-            foreach (AsimpStationInfo station in list)
-                if (station.MAC.Equals(mac)) return station;
+            lock (list)
+                foreach (AsimpStationInfo station in list)
+                    if (station.MAC.Equals(mac)) return station;
             return null;
         }
 
@@ -673,14 +697,15 @@ namespace Zalrator.Communication.Asimp
         /// <returns></returns>
         public AsimpStationInfo GetStationInfoByMAC(PhysicalAddress mac,string adapter)
         {
-            foreach (AsimpStationInfo station in list)
-                if (station.MAC.Equals(mac) && station.Adapter.Name.ToUpper()==adapter.ToUpper()) return station;
+            lock (list)
+                foreach (AsimpStationInfo station in list)
+                    if (station.MAC.Equals(mac) && station.Adapter.Name.ToUpper()==adapter.ToUpper()) return station;
             return null;
         }
 
         public AsimpStationInfo[] GetStationList() 
         {
-            return list.ToArray();
+            lock (list) return list.ToArray();
         }
 
         /// <summary>
@@ -759,13 +784,13 @@ namespace Zalrator.Communication.Asimp
         /// Vycte dipswitch ze zarizeni
         /// </summary>
         /// <param name="info"></param>
-        public void ReadDipSwitch(AsimpStationInfo info)
+        /// <returns>how the station answered</returns>
+        public EthernetSettingsResult ReadDipSwitch(AsimpStationInfo info)
         {
             EthernetSettingsResult result = EthernetSettingsResult.OK;
 
             // ReadDipSwitch uses the same 21-byte layout as SetEthernetSettings, filled with the
-            // station's current IP, mask and gateway. The result is computed but not returned or
-            // stored, so callers get no outcome.
+            // station's current IP, mask and gateway.
             byte[] data = new byte[21];
             data[0] = 0xFF;
             data[1] = 0x1C;
@@ -809,6 +834,7 @@ namespace Zalrator.Communication.Asimp
                 else
                     result = EthernetSettingsResult.Error;
             }
+            return result;
         }
     }
 }

@@ -65,7 +65,7 @@ namespace Zalrator.Communication.Asimp
             ip = new IPAddress(a);
 
             //test jestli je to nejake zarizeni s ethernetovou komunikaci
-            if (data.Length > 146)
+            if (data.Length > 147)
             {
                 a = new byte[4];
                 System.Array.Copy(data, 140, a, 0, a.Length);
