@@ -65,12 +65,12 @@ namespace TestAsimp
             // InitializeComponent, which applies localized resources using the current UI culture.
             if (lang != "cs")
                 lang = "en";
-            System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo(lang);
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo(lang);
             InitializeComponent();
             circularProgressControl1.Visible = false;
             label2.Visible = false;
             testToolStripMenuItem.Visible = false;
-            Text += Application.ProductVersion.ToString();
+            Text += Application.ProductVersion;
         }
 
         private void Form1_Load(object sender, EventArgs e)
@@ -83,8 +83,7 @@ namespace TestAsimp
             }
             if (wifi_active)
             {
-                string msg = Strings.Msg_wifi_active;
-                MessageBox.Show(msg, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(Strings.Msg_wifi_active, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
             // Starts a station search as soon as the form loads.
             button2.PerformClick();
@@ -123,9 +122,9 @@ namespace TestAsimp
             ListViewItem item = new ListViewItem(e.info.HwStrg);
             item.SubItems.Add(e.info.IpAddress.ToString());
             item.SubItems.Add(AsimpBroadcastFinder.MACtoString(e.info.MAC));
-            item.SubItems.Add(e.info.SerialNumber.ToString() + (e.info.DHCP ? " (DHCP)" : ""));
+            item.SubItems.Add(e.info.SerialNumber + (e.info.DHCP ? " (DHCP)" : ""));
             // An all-zero mask is shown as "----", the same way SettingsIP treats it as unknown.
-            if (e.info.IPMask.ToString() == "0.0.0.0")
+            if (e.info.IPMask.Equals(IPAddress.Any))
             {
                 item.SubItems.Add("----");
             }
@@ -263,7 +262,7 @@ namespace TestAsimp
                 ep.Ip = info.IpAddress;
                 ep.Gateway = info.IPGateway;
                 // An all-zero mask is treated as unknown, so the dialog keeps its own default.
-                if (info.IPMask.ToString() != "0.0.0.0")
+                if (!info.IPMask.Equals(IPAddress.Any))
                     ep.Mask = info.IPMask;
 
                 if (ep.ShowDialog() == DialogResult.OK)
@@ -393,16 +392,16 @@ namespace TestAsimp
             // entry rather than the value read from the station.
             while (!finish)
             {
-                DipConfig ip = new DipConfig();
-                ip.Dip = dip;
-                if (ip.ShowDialog(this) == DialogResult.OK)
+                DipConfig dlg = new DipConfig();
+                dlg.Dip = dip;
+                if (dlg.ShowDialog(this) == DialogResult.OK)
                 {
                     AsimpUdpLine linedip = new AsimpUdpLine(info.IpAddress.ToString(), 75);
                     linedip.Start();
                     // Stored before sending so that, if the dialog is shown again, it starts from
                     // what the user entered.
-                    dip = ip.Dip;
-                    NgsRequest10E rdip = new NgsRequest10E(1, ip.Dip);
+                    dip = dlg.Dip;
+                    NgsRequest10E rdip = new NgsRequest10E(1, dlg.Dip);
                     linedip.SendPacketSync(rdip);
                     if (rdip.Result == AsimpResult.aresOK)
                     {
@@ -410,7 +409,7 @@ namespace TestAsimp
                         MessageDipComplete mdipc = new MessageDipComplete();
                         if (mdipc.ShowDialog(this) == DialogResult.OK)
                         {
-                            int res = RestartStartion(info);
+                            int res = RestartStation(info);
                             switch (res)
                             {
                                 case 0:
@@ -447,7 +446,7 @@ namespace TestAsimp
                                 MessageDip2off m2off = new MessageDip2off();
                                 if (m2off.ShowDialog(this) == DialogResult.OK)
                                 {
-                                    int res = RestartStartion(info);
+                                    int res = RestartStation(info);
                                     switch (res)
                                     {
                                         case 0:
@@ -482,7 +481,7 @@ namespace TestAsimp
                 }
                 else
                     finish = true;
-                ip.Close();
+                dlg.Close();
             }
         }
 
@@ -537,7 +536,7 @@ namespace TestAsimp
         /// a NAK result is the NAK byte shifted into the second byte. Callers treat 0 as done, 1 as
         /// timeout and 0x8203 as a restart that cut off its own reply.
         /// </summary>
-        private int RestartStartion(AsimpStationInfo station)
+        private int RestartStation(AsimpStationInfo station)
         {
             AsimpUdpLine line = new AsimpUdpLine(station.IpAddress.ToString(), 75);
             line.Start();
@@ -585,9 +584,8 @@ namespace TestAsimp
         private void Form1_KeyDown(object sender, KeyEventArgs e)
         {
             Debug.WriteLine(e.ToString());
-            // KeyValue 27 is Escape. KeyPreview is set on the form, so this still fires while the
-            // list has focus.
-            if (e.KeyValue==27 && finder != null)
+            // KeyPreview is set on the form, so this still fires while the list has focus.
+            if (e.KeyCode == Keys.Escape && finder != null)
             {
                 finder.CancelDetect();
             }
