@@ -93,7 +93,7 @@ namespace Zalrator.Communication.Asimp
             Debug.WriteLine("Broadcast send");
 
             byte[] sendBytes = new byte[2];
-            IPAddress ip = null; ;
+            IPAddress ip = null;
             IPEndPoint pepSend = new IPEndPoint(IPAddress.Broadcast, 75);
 
             // projedeme vsechny nase metody detekce
@@ -155,8 +155,7 @@ namespace Zalrator.Communication.Asimp
                             Debug.WriteLine("Broadcast listening on " + ip.ToString() + " detection mode " + mode.ToString());
 
 
-                            IPEndPoint sender = new IPEndPoint(IPAddress.Any, 0);
-                            EndPoint Remote = (EndPoint)sender;
+                            EndPoint Remote = new IPEndPoint(IPAddress.Any, 0);
                             // The deadline is checked only after a poll, so the window can run a
                             // little over 0.5 s.
                             DateTime endTime = DateTime.Now.AddSeconds(0.5);
@@ -208,8 +207,7 @@ namespace Zalrator.Communication.Asimp
                                         }
                                     }
                                 }
-                                DateTime now = DateTime.Now;
-                                if (now > endTime) break;
+                                if (DateTime.Now > endTime) break;
                             }
                         }
                     }
@@ -364,8 +362,7 @@ namespace Zalrator.Communication.Asimp
                 EndPoint Remote;
                 if (ip != null)
                 {
-                    IPEndPoint pepReceive = new IPEndPoint(ip, 75);
-                    Remote = pepReceive;
+                    Remote = new IPEndPoint(ip, 75);
                 }
                 else
                 {
@@ -400,10 +397,10 @@ namespace Zalrator.Communication.Asimp
                     }
                     else
                     {
-                        int endTime = Environment.TickCount - startTime;
+                        int elapsed = Environment.TickCount - startTime;
                         // TickCount differences stay correct across the int wraparound because
                         // subtraction is done in the same width.
-                        if (endTime > 1000)
+                        if (elapsed > 1000)
                         {
                             Debug.WriteLine("Timeout");
                             break;
@@ -452,8 +449,7 @@ namespace Zalrator.Communication.Asimp
                 sock.SendTo(data, pepSend);
                 if (ip != null)
                 {
-                    IPEndPoint pepReceive2 = new IPEndPoint(ip, 75);
-                    Remote = pepReceive2;
+                    Remote = new IPEndPoint(ip, 75);
                 }
                 else
                 {
@@ -485,8 +481,8 @@ namespace Zalrator.Communication.Asimp
                     }
                     else
                     {
-                        int endTime = Environment.TickCount - startTime;
-                        if (endTime > 1000)
+                        int elapsed = Environment.TickCount - startTime;
+                        if (elapsed > 1000)
                         {
                             Debug.WriteLine("Timeout");
                             break;
@@ -510,17 +506,16 @@ namespace Zalrator.Communication.Asimp
         private bool CheckMessage(byte[] receiveBytes, int iLen)
         {
             if (iLen < 22 || iLen > receiveBytes.Length) return false;
-            int shod = iLen;
-            shod -= 2;
+            int checksumIndex = iLen - 2;
             // The stored checksum is the negated body sum, so adding it back gives zero.
             int sum = (receiveBytes[iLen - 1] << 8) + receiveBytes[iLen - 2];
-            for (int i = 4; i < shod; i++) sum += receiveBytes[i];
+            for (int i = 4; i < checksumIndex; i++) sum += receiveBytes[i];
             sum &= 0xffff;
             if (sum != 0) return false;
 
-            // shod is iLen - 2, which is already at least 20 after the length check, so the else
-            // branch cannot be reached.
-            if (shod >= 20)
+            // checksumIndex is iLen - 2, which is already at least 20 after the length check, so
+            // the else branch cannot be reached.
+            if (checksumIndex >= 20)
             {
                 if (receiveBytes[8] != 0) return false;
             }
@@ -654,10 +649,9 @@ namespace Zalrator.Communication.Asimp
                 throw new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString());
             // Seconds counted from 2000-01-01 00:00, with Kind Unspecified. Example: 86400 gives
             // 2000-01-02.
-            DateTime x = new DateTime(2000, 1, 1, 0, 0, 0);
+            DateTime epoch = new DateTime(2000, 1, 1, 0, 0, 0);
             uint sec = GetDataDWord(index, data);
-            DateTime y = x.AddSeconds((double)sec);
-            return y;
+            return epoch.AddSeconds(sec);
         }
 
         //vraci retezec z bytove zbyvajici casti paketu
