@@ -136,9 +136,8 @@ namespace Zalrator.Communication.Asimp
 							r.Result = AsimpResult.aresTimeout;
 							r.Done();
 
-							AsimpPacketEventArg triggerEventHandler = new AsimpPacketEventArg(r);
 							if(ReceivePacket != null)
-								ReceivePacket(this, triggerEventHandler);
+								ReceivePacket(this, new AsimpPacketEventArg(r));
 									
 							r.Used = false;
 							list.Add(id);
@@ -171,8 +170,7 @@ namespace Zalrator.Communication.Asimp
 		private void ReceiveThread()
 		{
 			AsimpRequest req;
-            IPEndPoint sendPoint = new IPEndPoint(IPAddress.Any, 75);
-            EndPoint tmpRemote = (EndPoint)(sendPoint);
+            EndPoint tmpRemote = new IPEndPoint(IPAddress.Any, 75);
 
 			while(!abort)
 			{
@@ -262,7 +260,7 @@ namespace Zalrator.Communication.Asimp
                                     if (!req.Extend)
                                     {
                                         ushort crc = (ushort)((receiveBytes[rxLen - 1] << 8) | (receiveBytes[rxLen - 2]));
-                                        if (crc != AsimpRequest.CRC(req.Adresa, isNAK ? (byte)0x02 : req.FrameId, receiveBytes, 8, rxLen - 4 - 4 - 2))
+                                        if (crc != AsimpRequest.CRC(req.Adresa, isNAK ? NAK : req.FrameId, receiveBytes, 8, rxLen - 4 - 4 - 2))
                                         {
                                             req.Result = AsimpResult.aresTransmit;
                                             crcOk = false;
@@ -306,9 +304,8 @@ namespace Zalrator.Communication.Asimp
 
                     System.Diagnostics.Debug.WriteLine("Rx: "+req.ReceiveDebugString());
 
-                    AsimpPacketEventArg triggerEventHandler = new AsimpPacketEventArg(req);
 					if(ReceivePacket != null)
-						ReceivePacket(this, triggerEventHandler);
+						ReceivePacket(this, new AsimpPacketEventArg(req));
 					req.Used = false;
 				}
 			}

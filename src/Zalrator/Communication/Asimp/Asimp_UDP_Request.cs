@@ -218,8 +218,7 @@ namespace Zalrator.Communication.Asimp
             if ((index + 4) > receiveFrame.Length) throw (new Exception("Pro požadovaný index nejsou data.\nIndex=" + index.ToString()));
             DateTime dt = new DateTime(2000, 1, 1, 0, 0, 0);
             uint sec = GetDataDWord(index);
-            DateTime result = dt.AddSeconds(sec);
-            return result;
+            return dt.AddSeconds(sec);
         }
         /// <summary>
         /// Zpracuj datovou zprávu a rozloží to na string
@@ -558,7 +557,7 @@ namespace Zalrator.Communication.Asimp
                         return;
                     }
                     NAK = (AsimpNAK)GetDataByte(4);
-                    if (NAK != 0)
+                    if (NAK != AsimpNAK.OK)
                     {
                         Result = AsimpResult.aresNAK;
                         return;
@@ -607,7 +606,7 @@ namespace Zalrator.Communication.Asimp
                         return;
                     }
                     NAK = (AsimpNAK)GetDataByte(4);
-                    if (NAK != 0)
+                    if (NAK != AsimpNAK.OK)
                     {
                         Result = AsimpResult.aresNAK;
                         return;
@@ -671,7 +670,7 @@ namespace Zalrator.Communication.Asimp
                         return;
                     }
                     NAK = (AsimpNAK)GetDataByte(4);
-                    if (NAK != 0)
+                    if (NAK != AsimpNAK.OK)
                     {
                         Result = AsimpResult.aresNAK;
                         return;
