@@ -343,7 +343,7 @@ namespace Zalrator.Communication.Asimp
 			}
 		}
 		/// <summary>
-		/// Vrátí počet requestù ve frontì
+		/// Vrátí počet requestů ve frontě
 		/// </summary>
 		/// <returns></returns>
 		public int GetTxQueueCount()

@@ -72,7 +72,7 @@ namespace Zalrator.Communication.Asimp
         public bool Used
         {
             get { return used; }
-            set { lock (this) { used = value; } } // zámek proti opøesazení
+            set { lock (this) { used = value; } } // zámek proti opřesazení
         }
         public DateTime ValidTo
         {
@@ -100,7 +100,7 @@ namespace Zalrator.Communication.Asimp
             set { result = value; }
         }
         /// <summary>
-        /// Uzivatelský tag u requestu, napø. pro poznaèkovani
+        /// Uzivatelský tag u requestu, např. pro poznačkovani
         /// </summary>
         public object Tag
         {
@@ -135,7 +135,7 @@ namespace Zalrator.Communication.Asimp
         /// <summary>
         /// Zpracuj datovou zprávu a rozloží to na UInt16
         /// </summary>
-        /// <param name="index">Datový index v bufferu, na kterém se zpùbnost nachází</param>
+        /// <param name="index">Datový index v bufferu, na kterém se způbnost nachází</param>
         /// <returns></returns>
         public UInt16 GetDataWord(int index)
         {
@@ -149,7 +149,7 @@ namespace Zalrator.Communication.Asimp
         /// <summary>
         /// Zpracuj datovou zprávu a rozloží to na Int16
         /// </summary>
-        /// <param name="index">Datový index v bufferu, na kterém se zpùbnost nachází</param>
+        /// <param name="index">Datový index v bufferu, na kterém se způbnost nachází</param>
         /// <returns></returns>
         public Int16 GetDataInt(int index)
         {
@@ -163,7 +163,7 @@ namespace Zalrator.Communication.Asimp
         /// <summary>
         /// Zpracuj datovou zprávu a rozloží to na UInt32
         /// </summary>
-        /// <param name="index">Datový index v bufferu, na kterém se zpùbnost nachází</param>
+        /// <param name="index">Datový index v bufferu, na kterém se způbnost nachází</param>
         /// <returns></returns>
         public UInt32 GetDataDWord(int index)
         {
@@ -179,7 +179,7 @@ namespace Zalrator.Communication.Asimp
         /// <summary>
         /// Zpracuj datovou zprávu a rozloží to na Int32
         /// </summary>
-        /// <param name="index">Datový index v bufferu, na kterém se zpùbnost nachází</param>
+        /// <param name="index">Datový index v bufferu, na kterém se způbnost nachází</param>
         /// <returns></returns>
         public Int32 GetDataLong(int index)
         {
@@ -195,7 +195,7 @@ namespace Zalrator.Communication.Asimp
         /// <summary>
         /// Zpracuj datovou zprávu a rozloží to na float
         /// </summary>
-        /// <param name="index">Datový index v bufferu, na kterém se zpùbnost nachází</param>
+        /// <param name="index">Datový index v bufferu, na kterém se způbnost nachází</param>
         /// <returns></returns>
         public float GetDataFloat(int index)
         {
@@ -211,7 +211,7 @@ namespace Zalrator.Communication.Asimp
         /// <summary>
         /// Zpracuj datovou zprávu a rozloží to na DateTime
         /// </summary>
-        /// <param name="index">Datový index v bufferu, na kterém se zpùbnost nachází</param>
+        /// <param name="index">Datový index v bufferu, na kterém se způbnost nachází</param>
         /// <returns></returns>
         public DateTime GetDataDateTime(int index)
         {
@@ -291,11 +291,11 @@ namespace Zalrator.Communication.Asimp
                 RequestDone(this);
         }
         /// <summary>
-        /// Spoèítá vzájemný souèet
+        /// Spočítá vzájemný součet
         /// </summary>
         /// <param name="bAddr">Adresa</param>
         /// <param name="bFunc">Frame ID</param>
-        /// <param name="data">Datová èást</param>
+        /// <param name="data">Datová část</param>
         /// <param name="iLen">Délka dat</param>
         /// <returns></returns>
         internal static ushort CRC(byte bAddr, byte bFunc, byte[] data, int iLen)
@@ -311,11 +311,11 @@ namespace Zalrator.Communication.Asimp
             return result;
         }
         /// <summary>
-        /// Spoèítá vzájemný souèet
+        /// Spočítá vzájemný součet
         /// </summary>
         /// <param name="bAddr">Adresa</param>
         /// <param name="bFunc">Frame ID</param>
-        /// <param name="data">Datová èást</param>
+        /// <param name="data">Datová část</param>
         /// <param name="iLen">Délka dat</param>
         /// <returns></returns>
         internal static ushort CRC(byte bAddr, byte bFunc, byte[] data, int iStart, int iLen)
@@ -413,7 +413,7 @@ namespace Zalrator.Communication.Asimp
             Adresa = address;
         }
         /// <summary>
-        /// Událost pøi zpracování
+        /// Událost při zpracování
         /// </summary>
         internal override void Done()
         {
@@ -445,7 +445,7 @@ namespace Zalrator.Communication.Asimp
             }
         }
         /// <summary>
-        /// Vrátí pøeètený datum a èas z modulu
+        /// Vrátí přečtený datum a čas z modulu
         /// </summary>
         /// <returns></returns>
         public DateTime GetDateTime()
@@ -463,7 +463,7 @@ namespace Zalrator.Communication.Asimp
             Adresa = address;
         }
         /// <summary>
-        /// Událost pøi zpracování
+        /// Událost při zpracování
         /// </summary>
         internal override void Done()
         {
@@ -501,7 +501,7 @@ namespace Zalrator.Communication.Asimp
             SendFrame[3] = (byte)((index >> 8) & 0xFF);
         }
         /// <summary>
-        /// Událost pøi zpracování
+        /// Událost při zpracování
         /// </summary>
         internal override void Done()
         {
@@ -543,7 +543,7 @@ namespace Zalrator.Communication.Asimp
             Adresa = address;
         }
         /// <summary>
-        /// Událost pøi zpracování
+        /// Událost při zpracování
         /// </summary>
         internal override void Done()
         {
@@ -592,7 +592,7 @@ namespace Zalrator.Communication.Asimp
             SendFrame[3] = (byte)((dipsw >> 8) & 0xFF);
         }
         /// <summary>
-        /// Událost pøi zpracování
+        /// Událost při zpracování
         /// </summary>
         internal override void Done()
         {
